@@ -1,0 +1,12 @@
+namespace PXtractorLibrary;
+
+public enum PX_FILTER : byte
+{
+    PX_FILTER_NONE = 0,
+    PX_FILTER_POINT = 1,
+    PX_FILTER_LINEAR = 2,
+    PX_FILTER_ANISOTROPIC = 3,
+    PX_FILTER_PYRAMIDALQUAD = 6,
+    PX_FILTER_GAUSSIANQUAD = 7,
+    PX_FILTER_DEFAULT = 32
+}

@@ -1,0 +1,17 @@
+namespace PXtractorLibrary;
+
+public enum PX_PIXELFORMAT : uint
+{
+    NONE = 0,
+    R32F = 0xE,
+    R8G8B8 = (uint)D3DFORMAT.D3DFMT_R8G8B8, // 0x14
+    A8R8G8B8 = (uint)D3DFORMAT.D3DFMT_A8R8G8B8, // 0x15
+    X8R8G8B8 = (uint)D3DFORMAT.D3DFMT_X8R8G8B8, // 0x16
+    X1R5G5B5 = (uint)D3DFORMAT.D3DFMT_X1R5G5B5, // 0x18
+    L8 = (uint)D3DFORMAT.D3DFMT_L8, // 0x32
+    DXT1 = (uint)D3DFORMAT.D3DFMT_DXT1, // 0x31545844
+    ETC2 = 0x32435445, // Ericsson Texture Compression
+    DXT3 = (uint)D3DFORMAT.D3DFMT_DXT3, // 0x33545844
+    DXT5 = (uint)D3DFORMAT.D3DFMT_DXT5, // 0x35545844
+    ETC2A = 0x41325445
+}

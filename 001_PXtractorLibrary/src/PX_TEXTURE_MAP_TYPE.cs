@@ -1,0 +1,9 @@
+namespace PXtractorLibrary;
+
+public enum PX_TEXTURE_MAP_TYPE : byte
+{
+    PX_TEXTURE_MAP_TYPE_DIFFUSE = 0,
+    PX_TEXTURE_MAP_TYPE_NORMAL = 1,
+    PX_TEXTURE_MAP_TYPE_SPECULAR = 2,
+    PX_TEXTURE_MAP_TYPE_SPLATMAP = 3
+}

@@ -1,0 +1,13 @@
+namespace PXtractorLibrary;
+
+public enum PX_TEXTURE_QUALITY_PRIORITY : byte
+{
+    NORMAL = 0,
+    NEVER_RESIZE = 1,
+    NEVER_COMPRESS = 2,
+    NEVER_RESIZE_COMPRESS = 3,
+    NEVER_RESIZE_CRUNCH = 4,
+    NEVER_RESIZE_ETC1 = 5,
+    NEVER_RESIZE_ETC2 = 6,
+    NEVER_RESIZE_ETC2A = 7
+}

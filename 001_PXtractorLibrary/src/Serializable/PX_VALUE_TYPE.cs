@@ -1,0 +1,26 @@
+namespace PXtractorLibrary.Serializable;
+
+public enum PX_VALUE_TYPE : byte
+{
+    PX_VALUE_UNKNOWN = 0,
+    PX_VALUE_INT = 1,
+    PX_VALUE_UINT = 2,
+    PX_VALUE_FLOAT = 3,
+    PX_VALUE_STRING = 4,
+    PX_VALUE_USTRING = 5,
+    PX_VALUE_VECTOR2 = 6,
+    PX_VALUE_VECTOR3 = 7,
+    PX_VALUE_VECTOR4 = 8,
+    PX_VALUE_QUATERNION = 9,
+    PX_VALUE_COLOR = 10,
+    PX_VALUE_DATE = 11,
+    PX_VALUE_TIME = 12,
+    PX_VALUE_DATE_TIME = 13,
+    PX_VALUE_BOOL = 14,
+    PX_VALUE_UINT16 = 15,
+    PX_VALUE_UINT8 = 16,
+    PX_VALUE_VECTOR2_I = 17,
+    PX_VALUE_RAW_POINTER = 18,
+    PX_VALUE_TREE_PATH = 19,
+    PX_VALUE_VALUE_POINTER = 20,
+}
