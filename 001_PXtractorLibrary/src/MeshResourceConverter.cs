@@ -8,7 +8,7 @@ public static class MeshResourceConverter
 {
     public static Scene ToAssimpScene(MeshResource resource, MaterialResource material, string texturePath)
     {
-        return ToAssimpScene(resource, new() { material }, texturePath);
+        return ToAssimpScene(resource, new List<MaterialResource> { material }, texturePath);
     }
 
     public static Scene ToAssimpScene(MeshResource resource, List<MaterialResource> materials, string texturePath, string textureExtension = ".dds")

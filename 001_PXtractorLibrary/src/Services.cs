@@ -1,0 +1,2 @@
+// The texture resource files name this namespace; nothing in it is called yet.
+namespace PXtractorLibrary.Services;
