@@ -13,6 +13,10 @@ public class AssetResults
    public int ModelsFailed { get; set; }
    public int TranslationsConverted { get; set; }
    public int TranslationsFailed { get; set; }
+   public int AnimationsConverted { get; set; }
+   public int AnimationsFailed { get; set; }
+   public int CrunchedTexturesConverted { get; set; }
+   public int CrunchedTexturesFailed { get; set; }
    
    public int ResourcesExtracted { get; set; }
    public int ResourcesFailed { get; set; }

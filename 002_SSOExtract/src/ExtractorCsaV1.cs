@@ -196,7 +196,7 @@ internal class ExtractorCsaV1 : BaseExtractor
             {
                try
                {
-                  MeshResource? mesh = (new MeshResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Lenient);
+                  MeshResource? mesh = (new MeshResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Loose);
                   if (mesh is not null)
                   {
                      meshes.Add(mesh);
@@ -239,7 +239,7 @@ internal class ExtractorCsaV1 : BaseExtractor
             {
                try
                {
-                  MaterialResource? material = (new MaterialResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Lenient);
+                  MaterialResource? material = (new MaterialResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Loose);
                   if (material is not null)
                   {
                      materials.Add(material);
@@ -281,7 +281,7 @@ internal class ExtractorCsaV1 : BaseExtractor
             {
                try
                {
-                  TextureResource? texture = (new TextureResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Lenient);
+                  TextureResource? texture = (new TextureResourceReader()).FromMemory(item.Data, CompatibilityCheckLevel.Loose);
                   if (texture is not null)
                   {
                      textures.Add(texture);

@@ -258,11 +258,11 @@ namespace SSO_Extract
                     {
                         try
                         {
-                            // Parsed with CompatibilityCheckLevel.Low, the same level passed for
+                            // Parsed with CompatibilityCheckLevel.Loose, the same level passed for
                             // materials and textures.
                             var model =
                                 new MeshResourceReader().FromMemory(file.Data,
-                                    CompatibilityCheckLevel.Low);
+                                    CompatibilityCheckLevel.Loose);
 
                             if (model != null)
                                 models.Add(model);
@@ -302,7 +302,7 @@ namespace SSO_Extract
                         {
                             var material =
                                 new MaterialResourceReader().
-                                    FromMemory(file.Data, CompatibilityCheckLevel.Low);
+                                    FromMemory(file.Data, CompatibilityCheckLevel.Loose);
 
                             // A null result is logged and counted as a failed material instead of
                             // being added.
@@ -343,7 +343,7 @@ namespace SSO_Extract
                         {
                             var texture =
                                 new TextureResourceReader().
-                                    FromMemory(file.Data, CompatibilityCheckLevel.Low);
+                                    FromMemory(file.Data, CompatibilityCheckLevel.Loose);
 
                             // A null result is logged and counted as a failed texture instead of
                             // being added.

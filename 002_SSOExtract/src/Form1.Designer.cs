@@ -49,6 +49,7 @@ partial class Form1
         label10 = new Label();
         label8 = new Label();
         buttonWelcomeNext = new Button();
+        buttonWelcomeExit = new Button();
         label12 = new Label();
         pictureBox1 = new PictureBox();
         panelGameSelect = new Panel();
@@ -265,6 +266,7 @@ partial class Form1
         panelWelcome.Controls.Add(label10);
         panelWelcome.Controls.Add(label8);
         panelWelcome.Controls.Add(buttonWelcomeNext);
+        panelWelcome.Controls.Add(buttonWelcomeExit);
         panelWelcome.Controls.Add(label12);
         panelWelcome.Controls.Add(pictureBox1);
         panelWelcome.Location = new Point(3, 3);
@@ -304,6 +306,16 @@ partial class Form1
         buttonWelcomeNext.Text = "Start";
         buttonWelcomeNext.UseVisualStyleBackColor = true;
         buttonWelcomeNext.Click += buttonWelcomeNext_Click;
+        // 
+        // buttonWelcomeExit
+        // 
+        buttonWelcomeExit.Location = new Point(548, 360);
+        buttonWelcomeExit.Name = "buttonWelcomeExit";
+        buttonWelcomeExit.Size = new Size(75, 23);
+        buttonWelcomeExit.TabIndex = 17;
+        buttonWelcomeExit.Text = "Exit";
+        buttonWelcomeExit.UseVisualStyleBackColor = true;
+        buttonWelcomeExit.Click += buttonWelcomeExit_Click;
         // 
         // label12
         // 
@@ -918,6 +930,7 @@ partial class Form1
     private ComboBox comboSourceType;
     private Panel panelWelcome;
     private Button buttonWelcomeNext;
+    private Button buttonWelcomeExit;
     private Label label12;
     private Button buttonGameSelectBack;
     private Button chooseDestinationPath;

@@ -382,7 +382,7 @@ namespace SSO_Extract
         {
             var folderBrowserDialog = new FolderBrowserDialog
             {
-                InitialDirectory = textBoxSourcePath.Text
+                SelectedPath = textBoxSourcePath.Text
             };
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
@@ -721,7 +721,7 @@ namespace SSO_Extract
         {
             var folderBrowserDialog = new FolderBrowserDialog
             {
-                InitialDirectory = textBoxDestinationPath.Text
+                SelectedPath = textBoxDestinationPath.Text
             };
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {

@@ -130,6 +130,7 @@ namespace SSO_Extract
                         if (blob != null)
                         {
                             // FileExtension has no leading dot, so the separator is added here.
+                            Directory.CreateDirectory(Path.GetDirectoryName(blobSavePath)!);
                             File.WriteAllBytes($"{blobSavePath}.{formatDescription.FileExtension}", blob.Data);
                             controller.LogMessage($"Converted model {meshResource.ResourceName}");
                             lock (controller.Results)

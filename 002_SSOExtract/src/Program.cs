@@ -1,6 +1,5 @@
 /*
- * Starts the Windows Forms app with per-monitor DPI awareness and runs Form1 as the main window
- * until it closes.
+ * Starts the Windows Forms app and runs Form1 as the main window until it closes.
  */
 namespace SSO_Extract
 {
@@ -12,7 +11,6 @@ namespace SSO_Extract
         [STAThread]
         static void Main()
         {
-            Application.SetHighDpiMode(HighDpiMode.PerMonitorV2);
             // To customize application configuration such as set high DPI settings or default font,
             // see https://aka.ms/applicationconfiguration.
             ApplicationConfiguration.Initialize();

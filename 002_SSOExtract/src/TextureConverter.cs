@@ -72,7 +72,7 @@ namespace SSO_Extract
                         File.WriteAllBytes(blobSavePath, textureResource.TextureData);
                         // Quality-priority textures are counted only when their decrunch task
                         // ends. Other textures are final as saved and count as converted at once.
-                        if (textureResource.QualityPriority == PX_TEXTURE_QUALITY_PRIORITY.QUALITY)
+                        if (textureResource.QualityPriority == PX_TEXTURE_QUALITY_PRIORITY.NEVER_RESIZE_CRUNCH)
                         {
                             // The task starts immediately and runs alongside the rest of the loop,
                             // so several crunch processes can run at the same time.
@@ -144,6 +144,7 @@ namespace SSO_Extract
                 {
                     var p = new System.Diagnostics.Process();
                     p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.UseShellExecute = false;
 
                     p.StartInfo.FileName = "crunch.exe";
                     p.StartInfo.WorkingDirectory = textureSavePath;
