@@ -153,6 +153,10 @@ namespace SSO_Extract
                     p.StartInfo.ArgumentList.Add(Path.ChangeExtension(name, "crn"));
                     p.StartInfo.ArgumentList.Add("-fileformat");
                     p.StartInfo.ArgumentList.Add("dds");
+                    // Crunch writes into its working directory unless told otherwise, so a nested
+                    // name's output is sent to the folder that holds its input.
+                    p.StartInfo.ArgumentList.Add("-outdir");
+                    p.StartInfo.ArgumentList.Add(Path.GetDirectoryName(blobSavePath)!);
 
                     p.Start();
 
