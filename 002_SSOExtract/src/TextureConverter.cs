@@ -47,10 +47,6 @@ namespace SSO_Extract
                         sw.Restart();
                     }
 
-                    // Used as crunch's working directory, so the crunch input name is resolved
-                    // against the destination folder.
-                    var textureSavePath = controller.DestinationFolder;
-
                     var textureReader = new TextureResourceReader();
                     controller.LogMessage($"Extracted texture from {textureResource.ResourceName}.");
 
@@ -75,8 +71,9 @@ namespace SSO_Extract
                         if (textureResource.QualityPriority == PX_TEXTURE_QUALITY_PRIORITY.NEVER_RESIZE_CRUNCH)
                         {
                             // The task starts immediately and runs alongside the rest of the loop,
-                            // so several crunch processes can run at the same time.
-                            extractAndConvertTasks.Add(DecrunchAsync(textureSavePath, textureResource.ResourceName, blobSavePath, controller));
+                            // so several crunch processes can run at the same time. Crunch runs in
+                            // the folder of the saved file, where it also writes its output.
+                            extractAndConvertTasks.Add(DecrunchAsync(Path.GetDirectoryName(blobSavePath)!, Path.GetFileName(textureResource.ResourceName), blobSavePath, controller));
                         }
                         else
                         {
@@ -153,10 +150,6 @@ namespace SSO_Extract
                     p.StartInfo.ArgumentList.Add(Path.ChangeExtension(name, "crn"));
                     p.StartInfo.ArgumentList.Add("-fileformat");
                     p.StartInfo.ArgumentList.Add("dds");
-                    // Crunch writes into its working directory unless told otherwise, so a nested
-                    // name's output is sent to the folder that holds its input.
-                    p.StartInfo.ArgumentList.Add("-outdir");
-                    p.StartInfo.ArgumentList.Add(Path.GetDirectoryName(blobSavePath)!);
 
                     p.Start();
 
