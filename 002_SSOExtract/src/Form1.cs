@@ -239,6 +239,8 @@ namespace SSO_Extract
         {
             // Created here so that tokenSource is never null before the first export.
             tokenSource = new CancellationTokenSource();
+            // The designer's layout assumes Segoe UI 9, the default font of newer .NET versions.
+            Font = new Font("Segoe UI", 9F);
             InitializeComponent();
             // Sizes the window to one panel plus a margin, so only the first panel of the flow
             // layout is visible.
