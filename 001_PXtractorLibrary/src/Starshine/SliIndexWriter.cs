@@ -102,6 +102,7 @@ namespace PXtractorLibrary.Starshine
                 case 0xC8:
                 case 0xCA:
 
+                case 0xD4:
                 case 0xD6:
                 case 0xD8:
                 case 0xDA:
@@ -110,6 +111,7 @@ namespace PXtractorLibrary.Starshine
                 case 0xE8:
                 case 0xEA:
                 case 0xEE:
+                case 0x10C8:
                     binaryWriter.Write(resource.DiffuseColor);
                     binaryWriter.Write(resource.AmbientColor);
                     binaryWriter.Write(resource.SpeculurColor);
