@@ -18,18 +18,18 @@ public class WizardTests
     static WizardTests()
     {
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Installs, "registry"));
-        // Star Stable 1: named, with an icon. Star Stable 2: no DisplayName. Star Stable 3: no
-        // data.csa. Star Stable 4: folder missing. Starshine Episode 1: an .sli install.
-        var ss1 = Install("ss1", "data.csa");
-        SetKey("{D69A5D3F-3837-4409-8AAD-CB5C7D33F13F}", ss1, ("DisplayName", "My Stable"));
+        // The first four data.csa keys Form1 probes: named, with an icon; no DisplayName; no
+        // data.csa; folder missing. The first .sli key: an .sli install, listed by its default name.
+        var one = Install("one", "data.csa");
+        SetKey("{D69A5D3F-3837-4409-8AAD-CB5C7D33F13F}", one, ("DisplayName", "My Stable"));
         using (var bitmap = new Bitmap(16, 16))
         using (var icon = Icon.FromHandle(bitmap.GetHicon()))
-        using (var file = File.Create(Path.Combine(ss1, "game.ico")))
+        using (var file = File.Create(Path.Combine(one, "game.ico")))
             icon.Save(file);
-        SetKey("{6DD86DE9-1AE7-41B0-9326-1A90E32BAE88}", Install("ss2", "data.csa"), ("ShortcutName", "Second"));
-        SetKey("{5D2DC067-CE89-49B9-B250-96F9BA3937D4}", Install("ss3", "other.bin"));
+        SetKey("{6DD86DE9-1AE7-41B0-9326-1A90E32BAE88}", Install("two", "data.csa"), ("ShortcutName", "Second"));
+        SetKey("{5D2DC067-CE89-49B9-B250-96F9BA3937D4}", Install("three", "other.bin"));
         SetKey("{A8522694-A08C-4844-872B-F69A175EF59C}", Path.Combine(Installs, "gone"));
-        SetKey("{73B3C57B-3ED7-40DB-A554-32EB5D35F84E}", Install("starshine", "Data/Library.sli"));
+        SetKey("{73B3C57B-3ED7-40DB-A554-32EB5D35F84E}", Install("sli", "Data/Library.sli"));
     }
 
     private static string Install(string name, string file)
@@ -58,7 +58,7 @@ public class WizardTests
 
         Assert.Equal("panelGameSelect", wizard.Page);
         Assert.Equal(new[] { "My Stable", "Second", "Starshine Episode 1" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-        Assert.Equal(Path.Combine(Installs, "ss1"), list.Items[0].SubItems[1].Text);
+        Assert.Equal(Path.Combine(Installs, "one"), list.Items[0].SubItems[1].Text);
         Assert.Equal((0, -1), (list.Items[0].ImageIndex, list.Items[1].ImageIndex));
         Assert.False(wizard.Get<Button>("buttonGameSelectNext").Enabled);
 
@@ -66,7 +66,7 @@ public class WizardTests
         wizard.Click("buttonGameSelectNext");
 
         Assert.Equal("panelIntro", wizard.Page);
-        Assert.Equal(Path.Combine(Installs, "starshine") + "/Data", wizard.Field<string>("selectedSourcePath"));
+        Assert.Equal(Path.Combine(Installs, "sli") + "/Data", wizard.Field<string>("selectedSourcePath"));
     }
 
     [Fact]
