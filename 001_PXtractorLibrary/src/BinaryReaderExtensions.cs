@@ -84,8 +84,9 @@ namespace BinaryReaderEx
         // The readers below read a value that PXObjectBinarySerializer wrote at an absolute offset
         // (a byte count, then the data), and leave the reader where it was.
 
+        // A string is one byte a character, as the embedded form of a short string is.
         public static PXValue ReadStringValue(this BinaryReader reader, int offset) =>
-            AtOffset(reader, offset, size => new PXValue(Encoding.ASCII.GetString(reader.ReadBytes(size)).TrimEnd('\0'), false));
+            AtOffset(reader, offset, size => new PXValue(Encoding.GetEncoding(28591).GetString(reader.ReadBytes(size)).TrimEnd('\0'), false));
 
         public static PXValue ReadVector2Value(this BinaryReader reader, int offset) =>
             AtOffset(reader, offset, _ => new PXValue(new Vector2(reader.ReadSingle(), reader.ReadSingle())));

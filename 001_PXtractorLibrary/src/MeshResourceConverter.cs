@@ -42,12 +42,16 @@ public static class MeshResourceConverter
                 assimpMaterial.ColorEmissive = new(material.EmissiveColor.R, material.EmissiveColor.G, material.EmissiveColor.B, material.EmissiveColor.A);
             }
 
-            assimpMaterial.TextureDiffuse = new()
+            // A material without textures stays untextured.
+            if (material.TextureResourceNames.Count > 0)
             {
-                TextureType = TextureType.Diffuse,
-                FilePath = texturePath + material.TextureResourceNames[0] + textureExtension,
-                Flags = 2
-            };
+                assimpMaterial.TextureDiffuse = new()
+                {
+                    TextureType = TextureType.Diffuse,
+                    FilePath = texturePath + material.TextureResourceNames[0] + textureExtension,
+                    Flags = 2
+                };
+            }
 
             assimpMaterial.IsTwoSided = true;
 

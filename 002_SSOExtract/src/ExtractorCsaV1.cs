@@ -131,7 +131,13 @@ internal class ExtractorCsaV1 : BaseExtractor
       // The archive is read once, and the three loaders below each walk the full item list again,
       // filtering by extension. The percentages sent between them are fixed phase markers, not
       // measured progress.
-      ColdStorageArchiveV1? archive = ColdStorageArchiveV1Reader.FromFile(filename);
+      ColdStorageArchiveV1? archive = File.Exists(filename) ? ColdStorageArchiveV1Reader.FromFile(filename) : null;
+      // A missing archive, or one without an item list, leaves nothing to convert.
+      if (archive is not { Items: not null })
+      {
+         _controller.LogMessage($"No files found in {filename}.");
+         return;
+      }
 
       // Load the resources by type.
       _controller.SendMessage("25%", 1);

@@ -55,7 +55,7 @@ namespace SSO_Extract
                 // The bare archive name is shown before loading so the status changes even if
                 // loading is slow; the null-coalescing guards a null file name.
                 _mController.SendMessage(Path.GetFileName(archivePath) ?? "", 1);
-                var archive = ColdStorageArchiveV3Reader.FromFile(archivePath, true);
+                var archive = LoadArchive(archivePath);
                 // Restarted after loading, so the first throttled update waits 200 ms of saving
                 // time and does not count the load.
                 stopwatch.Restart();
@@ -139,12 +139,16 @@ namespace SSO_Extract
                 _mController.SendMessage(Path.GetFileName(archivePath) ?? "", 1);
                 // Each archive is read once, then scanned by four loaders that each keep only
                 // their own extension.
-                var archive = ColdStorageArchiveV3Reader.FromFile(archivePath, true);
+                var archive = LoadArchive(archivePath);
+                if (archive == null)
+                    continue;
                 meshResources.AddRange(LoadMeshesFromV3Archive(archive, archivePath));
                 materialResources.AddRange(LoadMaterialsFromV3Archive(archive, archivePath));
                 textureResources.AddRange(LoadTexturesFromV3Archive(archive, archivePath));
+                // A text of the same name in a later archive replaces the earlier one, as both
+                // would be written to the same file.
                 foreach (var text in LoadTranslationsFromV3Archive(archive, archivePath))
-                    textResources.Add(text.Key, text.Value);
+                    textResources[text.Key] = text.Value;
             }
 
             // Marks the end of loading on the same status code that showed the archive names.
@@ -199,6 +203,23 @@ namespace SSO_Extract
             // Sent even after a cancel or a failed stage.
             _mController.SendMessage("Done!", 3);
 
+        }
+
+        /// <summary>
+        /// Reads an archive with its data. An unreadable archive is logged and gives null, so the
+        /// others are still handled.
+        /// </summary>
+        private ColdStorageArchiveV3? LoadArchive(string archivePath)
+        {
+            try
+            {
+                return ColdStorageArchiveV3Reader.FromFile(archivePath, true);
+            }
+            catch (Exception ex)
+            {
+                _mController.LogMessage($"Unhandled exception loading {archivePath}.\n{ex}");
+                return null;
+            }
         }
 
         /// <summary>

@@ -117,7 +117,8 @@ internal class ExtractorSliFolder : BaseExtractor
                 var materialNames = mesh.SubMeshes.Select(e => e.MaterialName).Where(e => !string.IsNullOrEmpty(e)).Distinct(StringComparer.OrdinalIgnoreCase);
                 var meshMaterials = materials.Where(m => materialNames.Contains(m.Name, StringComparer.OrdinalIgnoreCase)).ToList();
                 var scene = SliMeshConverter.ToAssimpScene(mesh, meshMaterials, string.Empty);
-                var blob = new AssimpContext().ExportToBlob(scene, "fbx", PostProcessSteps.MakeLeftHanded | PostProcessSteps.FlipUVs);
+                using var context = new AssimpContext();
+                var blob = context.ExportToBlob(scene, "fbx", PostProcessSteps.MakeLeftHanded | PostProcessSteps.FlipUVs);
                 FileHelper.SaveToFile($"{mesh.Name}.fbx", _controller.DestinationFolder, blob.Data, FolderStructure.None);
             }, results => results.ModelsConverted++, results => results.ModelsFailed++);
         }

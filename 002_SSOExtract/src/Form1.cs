@@ -114,6 +114,7 @@ namespace SSO_Extract
                 // Count - 1.
                 listView.SmallImageList!.Images.Add(icon);
                 listViewItem.ImageIndex = listView.SmallImageList.Images.Count - 1;
+                icon.Dispose();
             }
             listViewItem.Tag = archiveType;
             listView.Items!.Add(listViewItem);
@@ -147,6 +148,7 @@ namespace SSO_Extract
         {
             buttonGameSelectNext.Enabled = false;
             listViewGames.Items.Clear();
+            listViewGames.SmallImageList?.Dispose();
             var smallImageList = new ImageList();
             listViewGames.SmallImageList = smallImageList;
             listViewGames.LargeImageList = smallImageList;
@@ -377,8 +379,8 @@ namespace SSO_Extract
         /// <summary>
         /// After the dialog closes, even when it was cancelled, guesses the file type from the
         /// current text. The order is: any .csaheader file, then data.csa, then any .sli file. The
-        /// first match selects the matching combo index. With no match the selection is cleared and
-        /// an error is shown.
+        /// first match selects the matching combo index. An empty or missing folder clears the
+        /// selection; with no match the selection is cleared and an error is shown.
         /// </summary>
         private void chooseSourcePath_Click(object sender, EventArgs e)
         {
@@ -390,7 +392,7 @@ namespace SSO_Extract
             {
                 textBoxSourcePath.Text = folderBrowserDialog.SelectedPath;
             }
-            if (string.IsNullOrEmpty(textBoxSourcePath.Text))
+            if (string.IsNullOrEmpty(textBoxSourcePath.Text) || !Directory.Exists(textBoxSourcePath.Text))
             {
                 comboSourceType.SelectedIndex = -1;
             }

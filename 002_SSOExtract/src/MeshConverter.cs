@@ -118,7 +118,7 @@ namespace SSO_Extract
                         }
                         var scene = MeshResourceConverter.ToAssimpScene(meshResource, materials, string.Empty, ".dds");
 
-                        var assimpContext = new AssimpContext();
+                        using var assimpContext = new AssimpContext();
 
                         // Single throws if Assimp lists no "fbx" export format, and the catch
                         // turns that into a failed model.

@@ -139,7 +139,7 @@ namespace SSO_Extract
             {
                 try
                 {
-                    var p = new System.Diagnostics.Process();
+                    using var p = new System.Diagnostics.Process();
                     p.StartInfo.RedirectStandardOutput = true;
                     p.StartInfo.UseShellExecute = false;
 

@@ -91,7 +91,11 @@ public class ConversionTests
         WriteCsaV3(Path.Combine(source, "p_0.csaheader"),
             ("wood.pte", TextureFile("wood", Dds)), ("bad.pte", TextureFile("bad", new byte[] { 0x48, 0x78, 1, 2 }, PX_TEXTURE_QUALITY_PRIORITY.NEVER_RESIZE_CRUNCH)),
             ("wood.pmt", Material("woodmat", false, "wood")), ("shader.pmt", new ShaderResourceWriter().ToMemory(new ShaderResource { FileVersion = 22 })),
-            ("barn.pme", mesh), ("broken.pme", mesh.Take(mesh.Length - 5).ToArray()));
+            ("barn.pme", mesh), ("broken.pme", mesh.Take(mesh.Length - 5).ToArray()), ("en.text", TextFile()));
+        // The same text name in a second archive, and an archive whose header is unreadable.
+        WriteCsaV3(Path.Combine(source, "p_1.csaheader"), ("en.text", TextFile()));
+        WriteCsaV3(Path.Combine(source, "p_2.csaheader"));
+        File.WriteAllBytes(Path.Combine(source, "p_2.csaheader"), new byte[] { 9, 0, 0, 0 });
         var run = new Runs();
 
         var results = await run.Export(source, ArchiveType.CsaV3, ExtractionMode.Convert);
@@ -101,6 +105,7 @@ public class ConversionTests
         Assert.Equal(1, results.MaterialsFailed);
         Assert.True(File.Exists(run.Out("wood.dds")));
         Assert.True(File.Exists(run.Out("barn.fbx")));
+        Assert.True(File.Exists(run.Out("en.json")));
     }
 
     [Fact]

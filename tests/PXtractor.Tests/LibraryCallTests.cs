@@ -71,6 +71,7 @@ public class LibraryCallTests
         Assert.Throws<Exception>(() => new SliMeshReader().FromMemory(new SliMesh(), SliMeshFile()));
         var material = new SliMaterial { Name = "mat", TextureResourceNames = { "coat" } };
         Assert.NotEmpty(new AssimpContext().ExportToBlob(SliMeshConverter.ToAssimpScene(mesh, material, "tex/"), "fbx").Data);
+        Assert.False(SliMeshConverter.ToAssimpScene(mesh, new SliMaterial { Name = "bare" }, "tex/").Materials[0].HasTextureDiffuse);
     }
 
     [Fact]
@@ -99,6 +100,8 @@ public class LibraryCallTests
         Assert.Equal(values.Select(v => v.ToString()), Enumerable.Range(1, values.Length).Select(i => read.GetFieldById((uint)i)!.ToString()));
         Assert.Equal(arrays.Select(a => string.Join(",", a)), Enumerable.Range(100, arrays.Length).Select(i => string.Join(",", read.Fields[(uint)i].Values)));
         Assert.Equal(42, read.GetChildById(0xC0FFEE)!.GetFieldById(1)!.IntValue);
+        var unicode = new PXValue("Grüße", true);
+        Assert.Equal(new object[] { "Grüße", "Grüße" }, new[] { unicode.ToString(), unicode.ValueAsObject() });
     }
 
     public class Stable

@@ -118,6 +118,8 @@ public class LibraryFormatTests
 
         Assert.Equal("textures/coat.dds", scene.Materials[0].TextureDiffuse.FilePath);
         Assert.NotEmpty(blob.Data);
+        var bare = new MaterialResourceReader().FromMemory(Material("fur", true))!;
+        Assert.False(MeshResourceConverter.ToAssimpScene(mesh, bare, "textures/").Materials[0].HasTextureDiffuse);
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class RawExtractionTests
         var source = Runs.NewFolder();
         WriteCsaV3(Path.Combine(source, "p_00000000.csaheader"), ("a.pte", new byte[] { 1 }), ("models/b.pme", new byte[] { 2 }));
         WriteCsaV3(Path.Combine(source, "p_00000001.csaheader"), ("lang/en.text", new byte[] { 3 }));
+        File.WriteAllBytes(Path.Combine(source, "p_00000002.csaheader"), new byte[] { 9, 0, 0, 0 });
         var run = new Runs();
 
         var results = await run.Export(source, ArchiveType.CsaV3, ExtractionMode.Raw);

@@ -88,6 +88,15 @@ public class WizardTests
         wizard.Click("button1");
         wizard.Click("buttonBackIntro");
         Assert.Equal("panelChooseCustomSourceFolder", wizard.Page);
+        // Browse from a folder that is gone, and cancel the dialog.
+        wizard.Get<TextBox>("textBoxSourcePath").Text = Path.Combine(Installs, "gone");
+        using (var cancel = new System.Windows.Forms.Timer { Interval = 300 })
+        {
+            cancel.Tick += (_, _) => Application.OpenForms.Cast<Form>().Where(f => f != wizard.Form).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel);
+            cancel.Start();
+            wizard.Click("buttonGameNext");
+        }
+        Assert.Equal(-1, wizard.Get<ComboBox>("comboSourceType").SelectedIndex);
         wizard.Click("buttonFoldersBack");
         Assert.Equal("panelGameSelect", wizard.Page);
         wizard.Click("buttonGameSelectBack");

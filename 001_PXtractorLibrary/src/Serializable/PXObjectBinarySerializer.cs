@@ -110,7 +110,7 @@ public class PXObjectBinarySerializer
                     offsetBinaryWriter.Write(field.Value.StringValue.Length + 1);
                     foreach (var c in field.Value.StringValue.ToCharArray())
                     {
-                        offsetBinaryWriter.Write(c);
+                        offsetBinaryWriter.Write((byte)c);
                     }
                     offsetBinaryWriter.Write((byte)0);
                     break;

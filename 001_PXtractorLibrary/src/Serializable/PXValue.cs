@@ -266,7 +266,7 @@ public class PXValue
             case PX_VALUE_TYPE.PX_VALUE_STRING:
                 return StringValue;
             case PX_VALUE_TYPE.PX_VALUE_USTRING:
-                return StringValue;
+                return UStringValue;
             case PX_VALUE_TYPE.PX_VALUE_VECTOR2:
                 return Vector2Value;
             case PX_VALUE_TYPE.PX_VALUE_VECTOR3:
@@ -309,7 +309,7 @@ public class PXValue
             case PX_VALUE_TYPE.PX_VALUE_STRING:
                 return StringValue;
             case PX_VALUE_TYPE.PX_VALUE_USTRING:
-                return StringValue;
+                return UStringValue;
             case PX_VALUE_TYPE.PX_VALUE_VECTOR2:
                 return Vector2Value.ToString();
             case PX_VALUE_TYPE.PX_VALUE_VECTOR3:

@@ -64,7 +64,7 @@ public static class SliIndexReader
                         var tmpHeader = new BaseSliResource();
                         ReadResourceHeader(dataFilereader, tmpHeader);
                         Console.WriteLine(
-                            $"Unknown resource type. Program will most likely crash soon. {tmpHeader.ResourceType} 0x{tmpHeader.Index} 0x{tmpHeader.UnknownHeaderValue:X8} {i}/{numberOfResources} {tmpHeader.Name} {tmpHeader.Filename} {tmpHeader.SourceName}");
+                            $"Unknown resource type. Program will most likely crash soon. {resourceType} 0x{tmpHeader.Index:X} 0x{tmpHeader.UnknownHeaderValue:X8} {i}/{numberOfResources} {tmpHeader.Name} {tmpHeader.Filename} {tmpHeader.SourceName}");
                         break;
                 }
             }

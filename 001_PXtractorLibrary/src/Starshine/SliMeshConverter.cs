@@ -45,12 +45,16 @@ namespace PXtractorLibrary.Starshine
                 {
                     mati.ColorEmissive = new Color4D(materialRef.EmissiveColor.R, materialRef.EmissiveColor.G, materialRef.EmissiveColor.B, materialRef.EmissiveColor.A);
                 }
-                mati.TextureDiffuse = new TextureSlot()
+                // A material without textures stays untextured.
+                if (materialRef.TextureResourceNames.Count > 0)
                 {
-                    TextureType = TextureType.Diffuse,
-                    FilePath = texturePath + materialRef.TextureResourceNames.First() + textureExtension,
-                    Flags = (int)TextureFlags.UseAlpha
-                };
+                    mati.TextureDiffuse = new TextureSlot()
+                    {
+                        TextureType = TextureType.Diffuse,
+                        FilePath = texturePath + materialRef.TextureResourceNames.First() + textureExtension,
+                        Flags = (int)TextureFlags.UseAlpha
+                    };
+                }
                 mati.IsTwoSided = true;
                 scene.Materials.Add(mati);
             }
