@@ -2,7 +2,7 @@
 # Starts the wizard from its build output with stubs/ (the explorer stand-in) on PATH: on $DISPLAY
 # when one is set, else under Xvfb.
 here=$(cd "$(dirname "$0")" && pwd)
-cd "$here/002_SSOExtract/bin/Debug/net48" || exit 1
+cd "$here/SSOExtract/bin/Debug/net48" || exit 1
 export PATH="$here/stubs:$PATH"
 if [ -n "${DISPLAY:-}" ]; then
   exec mono SSOExtract.exe "$@"
