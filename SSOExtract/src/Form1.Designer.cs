@@ -31,7 +31,7 @@ partial class Form1
         components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
         label3 = new Label();
-        buttonGameNext = new Button();
+        chooseSourcePath = new Button();
         textBoxSourcePath = new TextBox();
         buttonFoldersNext = new Button();
         StatusText3 = new Label();
@@ -88,15 +88,15 @@ partial class Form1
         buttonRawOptionsExit = new Button();
         buttonRawOptionsNext = new Button();
         panelChooseDestinationFolder = new Panel();
-        button1 = new Button();
-        button2 = new Button();
-        button4 = new Button();
+        buttonDestinationBack = new Button();
+        buttonDestinationExit = new Button();
+        buttonDestinationNext = new Button();
         label13 = new Label();
         chooseDestinationPath = new Button();
         textBoxDestinationPath = new TextBox();
-        panel2Progress = new Panel();
+        panelProgress = new Panel();
         buttonCancel = new Button();
-        panel3Results = new Panel();
+        panelResults = new Panel();
         linkShowLog = new LinkLabel();
         labelResultSummary = new Label();
         labelCompletionStatus = new Label();
@@ -110,8 +110,8 @@ partial class Form1
         panelIntro.SuspendLayout();
         panelRawOptions.SuspendLayout();
         panelChooseDestinationFolder.SuspendLayout();
-        panel2Progress.SuspendLayout();
-        panel3Results.SuspendLayout();
+        panelProgress.SuspendLayout();
+        panelResults.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize)bindingSource1).BeginInit();
         SuspendLayout();
         // 
@@ -125,16 +125,16 @@ partial class Form1
         label3.TabIndex = 6;
         label3.Text = "Choose the folder where the game files are located:";
         // 
-        // buttonGameNext
+        // chooseSourcePath
         // 
-        buttonGameNext.BackgroundImageLayout = ImageLayout.Center;
-        buttonGameNext.Location = new Point(485, 80);
-        buttonGameNext.Name = "buttonGameNext";
-        buttonGameNext.Size = new Size(29, 23);
-        buttonGameNext.TabIndex = 2;
-        buttonGameNext.Text = "...";
-        buttonGameNext.UseVisualStyleBackColor = true;
-        buttonGameNext.Click += chooseSourcePath_Click;
+        chooseSourcePath.BackgroundImageLayout = ImageLayout.Center;
+        chooseSourcePath.Location = new Point(485, 80);
+        chooseSourcePath.Name = "chooseSourcePath";
+        chooseSourcePath.Size = new Size(29, 23);
+        chooseSourcePath.TabIndex = 2;
+        chooseSourcePath.Text = "...";
+        chooseSourcePath.UseVisualStyleBackColor = true;
+        chooseSourcePath.Click += chooseSourcePath_Click;
         // 
         // textBoxSourcePath
         // 
@@ -253,8 +253,8 @@ partial class Form1
         flowLayoutPanel1.Controls.Add(panelIntro);
         flowLayoutPanel1.Controls.Add(panelRawOptions);
         flowLayoutPanel1.Controls.Add(panelChooseDestinationFolder);
-        flowLayoutPanel1.Controls.Add(panel2Progress);
-        flowLayoutPanel1.Controls.Add(panel3Results);
+        flowLayoutPanel1.Controls.Add(panelProgress);
+        flowLayoutPanel1.Controls.Add(panelResults);
         flowLayoutPanel1.Dock = DockStyle.Fill;
         flowLayoutPanel1.Location = new Point(0, 0);
         flowLayoutPanel1.Name = "flowLayoutPanel1";
@@ -432,7 +432,7 @@ partial class Form1
         panelChooseCustomSourceFolder.Controls.Add(buttonFoldersNext);
         panelChooseCustomSourceFolder.Controls.Add(label3);
         panelChooseCustomSourceFolder.Controls.Add(textBoxSourcePath);
-        panelChooseCustomSourceFolder.Controls.Add(buttonGameNext);
+        panelChooseCustomSourceFolder.Controls.Add(chooseSourcePath);
         panelChooseCustomSourceFolder.Location = new Point(1383, 3);
         panelChooseCustomSourceFolder.Name = "panelChooseCustomSourceFolder";
         panelChooseCustomSourceFolder.Padding = new Padding(50);
@@ -475,7 +475,7 @@ partial class Form1
         buttonFoldersExit.TabIndex = 8;
         buttonFoldersExit.Text = "Exit";
         buttonFoldersExit.UseVisualStyleBackColor = true;
-        buttonFoldersExit.Click += Exit1Button_Click;
+        buttonFoldersExit.Click += buttonFoldersExit_Click;
         // 
         // panelIntro
         // 
@@ -527,7 +527,7 @@ partial class Form1
         buttonExitIntro.TabIndex = 12;
         buttonExitIntro.Text = "Exit";
         buttonExitIntro.UseVisualStyleBackColor = true;
-        buttonExitIntro.Click += ButtonExit3_Click;
+        buttonExitIntro.Click += buttonExitIntro_Click;
         // 
         // buttonNextIntro
         // 
@@ -675,7 +675,7 @@ partial class Form1
         buttonRawOptionsBack.TabIndex = 12;
         buttonRawOptionsBack.Text = "Back";
         buttonRawOptionsBack.UseVisualStyleBackColor = true;
-        buttonRawOptionsBack.Click += button1_Click;
+        buttonRawOptionsBack.Click += buttonRawOptionsBack_Click;
         // 
         // buttonRawOptionsExit
         // 
@@ -685,7 +685,7 @@ partial class Form1
         buttonRawOptionsExit.TabIndex = 11;
         buttonRawOptionsExit.Text = "Exit";
         buttonRawOptionsExit.UseVisualStyleBackColor = true;
-        buttonRawOptionsExit.Click += button3_Click;
+        buttonRawOptionsExit.Click += buttonRawOptionsExit_Click;
         // 
         // buttonRawOptionsNext
         // 
@@ -695,13 +695,13 @@ partial class Form1
         buttonRawOptionsNext.TabIndex = 10;
         buttonRawOptionsNext.Text = "Next";
         buttonRawOptionsNext.UseVisualStyleBackColor = true;
-        buttonRawOptionsNext.Click += button4_Click;
+        buttonRawOptionsNext.Click += buttonRawOptionsNext_Click;
         // 
         // panelChooseDestinationFolder
         // 
-        panelChooseDestinationFolder.Controls.Add(button1);
-        panelChooseDestinationFolder.Controls.Add(button2);
-        panelChooseDestinationFolder.Controls.Add(button4);
+        panelChooseDestinationFolder.Controls.Add(buttonDestinationBack);
+        panelChooseDestinationFolder.Controls.Add(buttonDestinationExit);
+        panelChooseDestinationFolder.Controls.Add(buttonDestinationNext);
         panelChooseDestinationFolder.Controls.Add(label13);
         panelChooseDestinationFolder.Controls.Add(chooseDestinationPath);
         panelChooseDestinationFolder.Controls.Add(textBoxDestinationPath);
@@ -711,35 +711,35 @@ partial class Form1
         panelChooseDestinationFolder.Size = new Size(684, 400);
         panelChooseDestinationFolder.TabIndex = 11;
         // 
-        // button1
+        // buttonDestinationBack
         // 
-        button1.Location = new Point(394, 324);
-        button1.Name = "button1";
-        button1.Size = new Size(75, 23);
-        button1.TabIndex = 9;
-        button1.Text = "Back";
-        button1.UseVisualStyleBackColor = true;
-        button1.Click += button1_Click_1;
+        buttonDestinationBack.Location = new Point(394, 324);
+        buttonDestinationBack.Name = "buttonDestinationBack";
+        buttonDestinationBack.Size = new Size(75, 23);
+        buttonDestinationBack.TabIndex = 9;
+        buttonDestinationBack.Text = "Back";
+        buttonDestinationBack.UseVisualStyleBackColor = true;
+        buttonDestinationBack.Click += buttonDestinationBack_Click;
         // 
-        // button2
+        // buttonDestinationExit
         // 
-        button2.Location = new Point(556, 324);
-        button2.Name = "button2";
-        button2.Size = new Size(75, 23);
-        button2.TabIndex = 8;
-        button2.Text = "Exit";
-        button2.UseVisualStyleBackColor = true;
-        button2.Click += button2_Click;
+        buttonDestinationExit.Location = new Point(556, 324);
+        buttonDestinationExit.Name = "buttonDestinationExit";
+        buttonDestinationExit.Size = new Size(75, 23);
+        buttonDestinationExit.TabIndex = 8;
+        buttonDestinationExit.Text = "Exit";
+        buttonDestinationExit.UseVisualStyleBackColor = true;
+        buttonDestinationExit.Click += buttonDestinationExit_Click;
         // 
-        // button4
+        // buttonDestinationNext
         // 
-        button4.Location = new Point(475, 324);
-        button4.Name = "button4";
-        button4.Size = new Size(75, 23);
-        button4.TabIndex = 0;
-        button4.Text = "Next";
-        button4.UseVisualStyleBackColor = true;
-        button4.Click += button4_Click_1;
+        buttonDestinationNext.Location = new Point(475, 324);
+        buttonDestinationNext.Name = "buttonDestinationNext";
+        buttonDestinationNext.Size = new Size(75, 23);
+        buttonDestinationNext.TabIndex = 0;
+        buttonDestinationNext.Text = "Next";
+        buttonDestinationNext.UseVisualStyleBackColor = true;
+        buttonDestinationNext.Click += buttonDestinationNext_Click;
         // 
         // label13
         // 
@@ -767,20 +767,20 @@ partial class Form1
         textBoxDestinationPath.Size = new Size(426, 23);
         textBoxDestinationPath.TabIndex = 3;
         // 
-        // panel2Progress
+        // panelProgress
         // 
-        panel2Progress.Controls.Add(buttonCancel);
-        panel2Progress.Controls.Add(StatusText3);
-        panel2Progress.Controls.Add(step3);
-        panel2Progress.Controls.Add(StatusText2);
-        panel2Progress.Controls.Add(step1);
-        panel2Progress.Controls.Add(StatusText1);
-        panel2Progress.Controls.Add(step2);
-        panel2Progress.Location = new Point(1383, 409);
-        panel2Progress.Name = "panel2Progress";
-        panel2Progress.Padding = new Padding(50);
-        panel2Progress.Size = new Size(684, 400);
-        panel2Progress.TabIndex = 2;
+        panelProgress.Controls.Add(buttonCancel);
+        panelProgress.Controls.Add(StatusText3);
+        panelProgress.Controls.Add(step3);
+        panelProgress.Controls.Add(StatusText2);
+        panelProgress.Controls.Add(step1);
+        panelProgress.Controls.Add(StatusText1);
+        panelProgress.Controls.Add(step2);
+        panelProgress.Location = new Point(1383, 409);
+        panelProgress.Name = "panelProgress";
+        panelProgress.Padding = new Padding(50);
+        panelProgress.Size = new Size(684, 400);
+        panelProgress.TabIndex = 2;
         // 
         // buttonCancel
         // 
@@ -792,18 +792,18 @@ partial class Form1
         buttonCancel.UseVisualStyleBackColor = true;
         buttonCancel.Click += buttonCancel_Click;
         // 
-        // panel3Results
+        // panelResults
         // 
-        panel3Results.Controls.Add(linkShowLog);
-        panel3Results.Controls.Add(labelResultSummary);
-        panel3Results.Controls.Add(buttonResultsExit);
-        panel3Results.Controls.Add(buttonRestart);
-        panel3Results.Controls.Add(labelCompletionStatus);
-        panel3Results.Location = new Point(2073, 409);
-        panel3Results.Name = "panel3Results";
-        panel3Results.Padding = new Padding(50);
-        panel3Results.Size = new Size(684, 400);
-        panel3Results.TabIndex = 3;
+        panelResults.Controls.Add(linkShowLog);
+        panelResults.Controls.Add(labelResultSummary);
+        panelResults.Controls.Add(buttonResultsExit);
+        panelResults.Controls.Add(buttonRestart);
+        panelResults.Controls.Add(labelCompletionStatus);
+        panelResults.Location = new Point(2073, 409);
+        panelResults.Name = "panelResults";
+        panelResults.Padding = new Padding(50);
+        panelResults.Size = new Size(684, 400);
+        panelResults.TabIndex = 3;
         // 
         // linkShowLog
         // 
@@ -861,10 +861,10 @@ partial class Form1
         panelRawOptions.PerformLayout();
         panelChooseDestinationFolder.ResumeLayout(false);
         panelChooseDestinationFolder.PerformLayout();
-        panel2Progress.ResumeLayout(false);
-        panel2Progress.PerformLayout();
-        panel3Results.ResumeLayout(false);
-        panel3Results.PerformLayout();
+        panelProgress.ResumeLayout(false);
+        panelProgress.PerformLayout();
+        panelResults.ResumeLayout(false);
+        panelResults.PerformLayout();
         ((System.ComponentModel.ISupportInitialize)bindingSource1).EndInit();
         ResumeLayout(false);
         PerformLayout();
@@ -873,7 +873,7 @@ partial class Form1
     #endregion
 
     private Button buttonFoldersNext;
-    private Button buttonGameNext;
+    private Button chooseSourcePath;
     private TextBox textBoxSourcePath;
     private Label step1;
     private Label step3;
@@ -888,8 +888,8 @@ partial class Form1
     private ToolStripStatusLabel toolStripVersion;
     private FlowLayoutPanel flowLayoutPanel1;
     private Panel panelChooseCustomSourceFolder;
-    private Panel panel2Progress;
-    private Panel panel3Results;
+    private Panel panelProgress;
+    private Panel panelResults;
     private Label labelCompletionStatus;
     private Button buttonFoldersExit;
     private Label labelResultSummary;
@@ -923,9 +923,9 @@ partial class Form1
     private ColumnHeader columnName;
     private ColumnHeader columnLocation;
     private Panel panelChooseDestinationFolder;
-    private Button button1;
-    private Button button2;
-    private Button button4;
+    private Button buttonDestinationBack;
+    private Button buttonDestinationExit;
+    private Button buttonDestinationNext;
     private Label label13;
     private ComboBox comboSourceType;
     private Panel panelWelcome;

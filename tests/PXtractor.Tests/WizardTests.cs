@@ -78,14 +78,14 @@ public class WizardTests
 
         wizard.ToDestination(source, 1, raw: true);
         Assert.Equal("panelChooseDestinationFolder", wizard.Page);
-        wizard.Click("button1");
+        wizard.Click("buttonDestinationBack");
         Assert.Equal("panelRawOptions", wizard.Page);
         wizard.Click("buttonRawOptionsBack");
         Assert.Equal("panelIntro", wizard.Page);
         wizard.Check("radioConvertModels");
         wizard.Click("buttonNextIntro");
         Assert.Equal("panelChooseDestinationFolder", wizard.Page);
-        wizard.Click("button1");
+        wizard.Click("buttonDestinationBack");
         wizard.Click("buttonBackIntro");
         Assert.Equal("panelChooseCustomSourceFolder", wizard.Page);
         // Browse from a folder that is gone, and cancel the dialog.
@@ -94,7 +94,7 @@ public class WizardTests
         {
             cancel.Tick += (_, _) => Application.OpenForms.Cast<Form>().Where(f => f != wizard.Form).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel);
             cancel.Start();
-            wizard.Click("buttonGameNext");
+            wizard.Click("chooseSourcePath");
         }
         Assert.Equal(-1, wizard.Get<ComboBox>("comboSourceType").SelectedIndex);
         wizard.Click("buttonFoldersBack");
@@ -115,8 +115,8 @@ public class WizardTests
         try
         {
             Assert.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "SSO Extract", "Files extracted "), destination);
-            wizard.Click("button4");
-            wizard.WaitFor(() => wizard.Page == "panel3Results");
+            wizard.Click("buttonDestinationNext");
+            wizard.WaitFor(() => wizard.Page == "panelResults");
             Assert.True(File.Exists(Path.Combine(destination, "a.bin")));
         }
         finally
@@ -139,8 +139,8 @@ public class WizardTests
 
         wizard.ToDestination(source, 0, raw: false);
         wizard.Get<TextBox>("textBoxDestinationPath").Text = Runs.NewFolder();
-        wizard.Click("button4");
-        wizard.WaitFor(() => wizard.Page == "panel3Results");
+        wizard.Click("buttonDestinationNext");
+        wizard.WaitFor(() => wizard.Page == "panelResults");
 
         Assert.Equal("Extraction completed!", wizard.Get<Control>("labelCompletionStatus").Text);
         Assert.Equal("1 textures converted, 0 failed.\n\n1 materials failed.", wizard.Get<Control>("labelResultSummary").Text);
@@ -161,10 +161,10 @@ public class WizardTests
 
         wizard.ToDestination(source, 0, raw: true);
         wizard.Get<TextBox>("textBoxDestinationPath").Text = Runs.NewFolder();
-        wizard.Click("button4");
+        wizard.Click("buttonDestinationNext");
         wizard.WaitFor(() => wizard.Get<Control>("StatusText1").Text.Contains("/20000)"));
         wizard.Click("buttonCancel");
-        wizard.WaitFor(() => wizard.Page == "panel3Results");
+        wizard.WaitFor(() => wizard.Page == "panelResults");
 
         Assert.Equal("Extraction cancelled!", wizard.Get<Control>("labelCompletionStatus").Text);
     }
