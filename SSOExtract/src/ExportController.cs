@@ -17,12 +17,10 @@ internal class ExportController : IExportController
    /// never write to the log file at the same time.
    /// </summary>
    private static readonly object LoggerLock = new object();
-   public readonly AssetResults AssetResults;
    
    public ExportController(IProgress<ProgressMessage> progress, string sourceFolder, string destinationFolder, ArchiveType archiveType, ExtractionMode extractMode, FolderStructure folderStructure, string toolVersion, CancellationToken cancellationToken)
    {
       _progress = progress;
-      AssetResults = new AssetResults();
       // The time part uses dots instead of colons, which Windows does not allow in file names, and
       // the log is placed in the destination folder.
       LogFilename = Path.Combine(destinationFolder, $"ssoextract_log_{DateTime.Now:yyyy-MM-dd HH.mm.ss}.txt");

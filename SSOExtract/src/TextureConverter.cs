@@ -47,7 +47,6 @@ namespace SSO_Extract
                         sw.Restart();
                     }
 
-                    var textureReader = new TextureResourceReader();
                     controller.LogMessage($"Extracted texture from {textureResource.ResourceName}.");
 
                     var blobSavePath = Path.Combine(controller.DestinationFolder, textureResource.ResourceName);
@@ -130,21 +129,21 @@ namespace SSO_Extract
         /// Runs crunch on a saved texture in a background task and records the outcome in Results.
         /// The returned task never faults, because every exception is caught and counted as a
         /// failure. Crunch reads the resource name with its extension changed to "crn", relative to
-        /// textureSavePath, so it finds the file the save loop wrote only when that file was saved
+        /// textureFolder, so it finds the file the save loop wrote only when that file was saved
         /// with the crn extension.
         /// </summary>
-        static Task DecrunchAsync(string textureSavePath, string name, string blobSavePath, IExportController controller)
+        static Task DecrunchAsync(string textureFolder, string name, string blobSavePath, IExportController controller)
         {
             return Task.Run(() =>
             {
                 try
                 {
-                    using var p = new System.Diagnostics.Process();
+                    using var p = new Process();
                     p.StartInfo.RedirectStandardOutput = true;
                     p.StartInfo.UseShellExecute = false;
 
                     p.StartInfo.FileName = "crunch.exe";
-                    p.StartInfo.WorkingDirectory = textureSavePath;
+                    p.StartInfo.WorkingDirectory = textureFolder;
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.ArgumentList.Add("-file");
                     p.StartInfo.ArgumentList.Add(Path.ChangeExtension(name, "crn"));
