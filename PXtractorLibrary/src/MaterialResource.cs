@@ -7,7 +7,7 @@ public class MaterialResource : BaseResource
     // Only present for the material flags that carry colours.
     public PXColor? DiffuseColor { get; set; }
     public PXColor? AmbientColor { get; set; }
-    public PXColor? SpeculurColor { get; set; }
+    public PXColor? SpecularColor { get; set; }
     public PXColor? EmissiveColor { get; set; }
 
     public List<string> TextureResourceNames { get; set; } = new();

@@ -26,7 +26,7 @@ public class MaterialResourceReader : BaseResourceReader<MaterialResource>
         {
             result.DiffuseColor = dataFilereader.ReadPXColorRGBA();
             result.AmbientColor = dataFilereader.ReadPXColorRGBA();
-            result.SpeculurColor = dataFilereader.ReadPXColorRGBA();
+            result.SpecularColor = dataFilereader.ReadPXColorRGBA();
             result.EmissiveColor = dataFilereader.ReadPXColorRGBA();
             dataFilereader.ReadSingleAndAssert(); // Power
         }

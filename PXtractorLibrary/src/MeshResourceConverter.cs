@@ -1,6 +1,4 @@
 using Assimp;
-using Assimp.Unmanaged;
-using PXtractorLibrary;
 
 namespace PXtractorLibrary;
 
@@ -32,9 +30,9 @@ public static class MeshResourceConverter
                 assimpMaterial.ColorDiffuse = new(material.DiffuseColor.R, material.DiffuseColor.G, material.DiffuseColor.B, material.DiffuseColor.A);
             }
 
-            if (material.SpeculurColor != null)
+            if (material.SpecularColor != null)
             {
-                assimpMaterial.ColorSpecular = new(material.SpeculurColor.R, material.SpeculurColor.G, material.SpeculurColor.B, material.SpeculurColor.A);
+                assimpMaterial.ColorSpecular = new(material.SpecularColor.R, material.SpecularColor.G, material.SpecularColor.B, material.SpecularColor.A);
             }
 
             if (material.EmissiveColor != null)
@@ -49,7 +47,7 @@ public static class MeshResourceConverter
                 {
                     TextureType = TextureType.Diffuse,
                     FilePath = texturePath + material.TextureResourceNames[0] + textureExtension,
-                    Flags = 2
+                    Flags = (int)TextureFlags.UseAlpha
                 };
             }
 

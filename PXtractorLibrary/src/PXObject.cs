@@ -4,13 +4,13 @@ namespace PXtractorLibrary
 {
     public class PXObject
     {
-        public PXObject(int index, int parentIndex, PXObject ParentObject, uint attributeId)
+        public PXObject(int index, int parentIndex, PXObject parentObject, uint attributeId)
 
         {
             Fields = new Dictionary<uint, PXObjectField>();
             ChildObjects = new Dictionary<int, PXObject>();
             Index = index;
-            this.ParentObject = ParentObject;
+            ParentObject = parentObject;
             ParentIndex = parentIndex;
             AttributeId = attributeId;
         }

@@ -1,5 +1,3 @@
-using PXtractorLibrary;
-
 namespace PXtractorLibrary;
 
 public class ShaderResourceWriter : BaseResourceWriter<ShaderResource>

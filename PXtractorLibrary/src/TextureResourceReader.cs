@@ -24,10 +24,10 @@ public class TextureResourceReader : BaseResourceReader<TextureResource>
         // Version 12 is missing these values ^-^
         if (textureResource.FileVersion <= 12)
         {
-            textureResource.Type = dataFilereader.ReadByteAndAssert((byte)0, 1);
+            textureResource.Type = dataFilereader.ReadByteAndAssert(0, 1);
             textureResource.MipMapCount = dataFilereader.ReadByte();
             textureResource.QualityPriority = (PX_TEXTURE_QUALITY_PRIORITY)dataFilereader.ReadByte();
-            textureResource.FileFormat = (PX_TEXTURE_FILE_FORMAT)dataFilereader.ReadByteAndAssert((byte)1, 32);
+            textureResource.FileFormat = (PX_TEXTURE_FILE_FORMAT)dataFilereader.ReadByteAndAssert(1, 32);
         }
 
         textureResource.TextureWidth = dataFilereader.ReadInt32();
@@ -51,11 +51,11 @@ public class TextureResourceReader : BaseResourceReader<TextureResource>
         {
             // The meaning of the following value is unclear,
             // it's not saved to disk it seems, maybe an alignment issue?
-            textureResource.Type = dataFilereader.ReadByteAndAssert((byte)0, 1);
+            textureResource.Type = dataFilereader.ReadByteAndAssert(0, 1);
             textureResource.MipMapCount = dataFilereader.ReadByte();
             textureResource.QualityPriority = (PX_TEXTURE_QUALITY_PRIORITY)dataFilereader.ReadByte();
             textureResource.FileFormat =
-                (PX_TEXTURE_FILE_FORMAT)dataFilereader.ReadByteAndAssert((byte)0, 2, 20, 32);
+                (PX_TEXTURE_FILE_FORMAT)dataFilereader.ReadByteAndAssert(0, 2, 20, 32);
         }
 
         textureResource.TextureSize = dataFilereader.ReadInt32();

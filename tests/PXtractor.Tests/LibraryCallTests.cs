@@ -20,7 +20,7 @@ public class LibraryCallTests
             SubMeshes = { new SliSubMesh { SomethingMaterialRelated = "x", MaterialName = "mat", Sphere = new PXSphere(Vector3.One, 2), Box = new PXBox(Vector3.Zero, Vector3.One), Unknown1 = 256, LightMap = "lm" } } });
         index.Items.Add(new SliSound { Name = "s", Filename = "s.snd", SourceName = "s.wav", Unknown1 = 131072, Duration = 1.5f, Unknown2 = 0.25f });
         index.Items.Add(new SliTexture { Name = "t", Filename = "t.tex", SourceName = "t.tga", TextureWidth = 64, TextureHeight = 32, TextureBitDepth = 24, Unknown1 = 513 });
-        index.Items.Add(new SliMaterial { Name = "mat", Filename = "mat.mat", SourceName = "mat.mtl", MaterialFlags = 212, DiffuseColor = Color(0.2f), AmbientColor = Color(0.4f), SpeculurColor = Color(0.6f), EmissiveColor = Color(0.8f), Power = 5, Unknown1 = 4, Unknown2 = 65537, Unknown3 = 1, TextureCount = 2, TextureResourceNames = { "t", "u" } });
+        index.Items.Add(new SliMaterial { Name = "mat", Filename = "mat.mat", SourceName = "mat.mtl", MaterialFlags = 212, DiffuseColor = Color(0.2f), AmbientColor = Color(0.4f), SpecularColor = Color(0.6f), EmissiveColor = Color(0.8f), Power = 5, Unknown1 = 4, Unknown2 = 65537, Unknown3 = 1, TextureCount = 2, TextureResourceNames = { "t", "u" } });
         index.Items.Add(new SliMaterial { Name = "plain", Filename = "p.mat", SourceName = "p.mtl", MaterialFlags = 137, Unknown2 = 8388608 });
         index.Items.Add(new SliAnimation { Name = "a", Filename = "a.ani", SourceName = "a.max", Unknown1 = 9 });
         index.Items.Add(new SliFont { Name = "f", Filename = "f.fnt", SourceName = "f.ttf", TextureName = "t" });
@@ -36,7 +36,7 @@ public class LibraryCallTests
         Assert.Equal((131072, 1.5f, 0.25f), ((SliSound)read.Items[1]) is var s ? (s.Unknown1, s.Duration, s.Unknown2) : default);
         Assert.Equal((64, 32, 24, 513), ((SliTexture)read.Items[2]) is var t ? ((int)t.TextureWidth, (int)t.TextureHeight, (int)t.TextureBitDepth, (int)t.Unknown1) : default);
         var material = (SliMaterial)read.Items[3];
-        Assert.Equal((0.3f, 0.8f, 5f, 4, 65537, 1), (material.SpeculurColor.G, material.EmissiveColor.R, material.Power, material.Unknown1, material.Unknown2, material.Unknown3));
+        Assert.Equal((0.3f, 0.8f, 5f, 4, 65537, 1), (material.SpecularColor.G, material.EmissiveColor.R, material.Power, material.Unknown1, material.Unknown2, material.Unknown3));
         Assert.Equal(new[] { "t", "u" }, material.TextureResourceNames);
         Assert.Null(((SliMaterial)read.Items[4]).DiffuseColor);
         Assert.Equal(9u, ((SliAnimation)read.Items[5]).Unknown1);

@@ -50,7 +50,7 @@ public class LibraryFormatTests
         var plain = new MaterialResourceReader().FromMemory(Material("glass", false))!;
 
         Assert.Equal("fur", material.ResourceName);
-        Assert.Equal(0.3f, material.SpeculurColor!.R);
+        Assert.Equal(0.3f, material.SpecularColor!.R);
         Assert.Equal(0.4f, material.EmissiveColor!.G);
         Assert.Equal(new[] { "coat", "mask" }, material.TextureResourceNames);
         Assert.Null(plain.DiffuseColor);

@@ -230,7 +230,7 @@ public class PXObjectBinaryDeserializer
                     return new PXObjectField(attributeId, new PXValue((ushort)embeddedValue));
                 }
             case PX_VALUE_TYPE.PX_VALUE_INT:
-                return new PXObjectField(attributeId, new PXValue((int)embeddedValue));
+                return new PXObjectField(attributeId, new PXValue(embeddedValue));
             case PX_VALUE_TYPE.PX_VALUE_UINT8:
                 return new PXObjectField(attributeId, new PXValue((byte)embeddedValue));
             default:

@@ -119,34 +119,34 @@ public class PXObjectBinarySerializer
             case PX_VALUE_TYPE.PX_VALUE_VECTOR2_I:
                 {
                     offsetBinaryWriter.Write((uint)8);
-                    offsetBinaryWriter.Write((float)field.Value.Vector2Value.X);
-                    offsetBinaryWriter.Write((float)field.Value.Vector2Value.Y);
+                    offsetBinaryWriter.Write(field.Value.Vector2Value.X);
+                    offsetBinaryWriter.Write(field.Value.Vector2Value.Y);
                     break;
                 }
             case PX_VALUE_TYPE.PX_VALUE_VECTOR3:
                 {
                     offsetBinaryWriter.Write((uint)12);
-                    offsetBinaryWriter.Write((float)field.Value.Vector3Value.X);
-                    offsetBinaryWriter.Write((float)field.Value.Vector3Value.Y);
-                    offsetBinaryWriter.Write((float)field.Value.Vector3Value.Z);
+                    offsetBinaryWriter.Write(field.Value.Vector3Value.X);
+                    offsetBinaryWriter.Write(field.Value.Vector3Value.Y);
+                    offsetBinaryWriter.Write(field.Value.Vector3Value.Z);
                     break;
                 }
             case PX_VALUE_TYPE.PX_VALUE_VECTOR4:
                 {
                     offsetBinaryWriter.Write((uint)16);
-                    offsetBinaryWriter.Write((float)field.Value.Vector4Value.X);
-                    offsetBinaryWriter.Write((float)field.Value.Vector4Value.Y);
-                    offsetBinaryWriter.Write((float)field.Value.Vector4Value.Z);
-                    offsetBinaryWriter.Write((float)field.Value.Vector4Value.W);
+                    offsetBinaryWriter.Write(field.Value.Vector4Value.X);
+                    offsetBinaryWriter.Write(field.Value.Vector4Value.Y);
+                    offsetBinaryWriter.Write(field.Value.Vector4Value.Z);
+                    offsetBinaryWriter.Write(field.Value.Vector4Value.W);
                     break;
                 }
             case PX_VALUE_TYPE.PX_VALUE_QUATERNION:
                 {
                     offsetBinaryWriter.Write((uint)16);
-                    offsetBinaryWriter.Write((float)field.Value.QuaternionValue.X);
-                    offsetBinaryWriter.Write((float)field.Value.QuaternionValue.Y);
-                    offsetBinaryWriter.Write((float)field.Value.QuaternionValue.Z);
-                    offsetBinaryWriter.Write((float)field.Value.QuaternionValue.W);
+                    offsetBinaryWriter.Write(field.Value.QuaternionValue.X);
+                    offsetBinaryWriter.Write(field.Value.QuaternionValue.Y);
+                    offsetBinaryWriter.Write(field.Value.QuaternionValue.Z);
+                    offsetBinaryWriter.Write(field.Value.QuaternionValue.W);
                     break;
                 }
             default:
@@ -203,9 +203,9 @@ public class PXObjectBinarySerializer
 
                     foreach (var item in field.Values)
                     {
-                        offsetBinaryWriter.Write((float)item.Vector3Value.X);
-                        offsetBinaryWriter.Write((float)item.Vector3Value.Y);
-                        offsetBinaryWriter.Write((float)item.Vector3Value.Z);
+                        offsetBinaryWriter.Write(item.Vector3Value.X);
+                        offsetBinaryWriter.Write(item.Vector3Value.Y);
+                        offsetBinaryWriter.Write(item.Vector3Value.Z);
                     }
                     break;
                 }
@@ -214,7 +214,7 @@ public class PXObjectBinarySerializer
                     offsetBinaryWriter.Write(field.Values.Count * 1);
                     foreach (var item in field.Values)
                     {
-                        offsetBinaryWriter.Write((byte)item.ByteValue);
+                        offsetBinaryWriter.Write(item.ByteValue);
                     }
                     break;
                 }
@@ -237,7 +237,7 @@ public class PXObjectBinarySerializer
         switch (field.ValueType)
         {
             case PX_VALUE_TYPE.PX_VALUE_FLOAT:
-                writer.Write((Single)field.Value.FloatValue);
+                writer.Write(field.Value.FloatValue);
                 break;
             case PX_VALUE_TYPE.PX_VALUE_STRING:
                 {
@@ -259,17 +259,17 @@ public class PXObjectBinarySerializer
                 {
                     if (field.Value.BoolValue)
                     {
-                        writer.Write((int)1);
+                        writer.Write(1);
                     }
                     else
                     {
-                        writer.Write((int)0);
+                        writer.Write(0);
                     }
                     break;
                 }
 
             case PX_VALUE_TYPE.PX_VALUE_UINT:
-                writer.Write((uint)field.Value.UintValue);
+                writer.Write(field.Value.UintValue);
                 break;
             case PX_VALUE_TYPE.PX_VALUE_UINT16:
                 writer.Write((uint)field.Value.Uint16Value);

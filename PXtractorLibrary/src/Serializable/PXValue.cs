@@ -105,7 +105,7 @@ public class PXValue
     }
 
     /// <summary>
-    /// Create a unit PXValue type
+    /// Create a uint PXValue type
     /// </summary>
     /// <param name="value"></param>
     public PXValue(uint value)

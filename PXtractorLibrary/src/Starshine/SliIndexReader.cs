@@ -139,7 +139,7 @@ public static class SliIndexReader
 
                 resource.DiffuseColor = dataFilereader.ReadPXColorRGBA();
                 resource.AmbientColor = dataFilereader.ReadPXColorRGBA();
-                resource.SpeculurColor = dataFilereader.ReadPXColorRGBA();
+                resource.SpecularColor = dataFilereader.ReadPXColorRGBA();
                 resource.EmissiveColor = dataFilereader.ReadPXColorRGBA();
                 resource.Power = dataFilereader.ReadSingleAndAssert();
                 break;

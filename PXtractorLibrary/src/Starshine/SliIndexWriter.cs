@@ -1,4 +1,3 @@
-using PXtractorLibrary.Starshine;
 using System;
 using System.IO;
 using static PXtractorLibrary.Starshine.BinaryWriterExtensions;
@@ -114,7 +113,7 @@ namespace PXtractorLibrary.Starshine
                 case 0x10C8:
                     binaryWriter.Write(resource.DiffuseColor);
                     binaryWriter.Write(resource.AmbientColor);
-                    binaryWriter.Write(resource.SpeculurColor);
+                    binaryWriter.Write(resource.SpecularColor);
                     binaryWriter.Write(resource.EmissiveColor);
                     binaryWriter.Write(resource.Power);
                     break;

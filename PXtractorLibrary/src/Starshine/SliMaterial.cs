@@ -9,7 +9,7 @@ namespace PXtractorLibrary.Starshine
         public int MaterialFlags {  get; set; }
         public PXColor DiffuseColor { get; set; }
         public PXColor AmbientColor { get; set; }
-        public PXColor SpeculurColor { get; set; }
+        public PXColor SpecularColor { get; set; }
         public PXColor EmissiveColor { get; set; }
         public float Power { get; set; }
 

@@ -2,7 +2,6 @@ using Assimp;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace PXtractorLibrary.Starshine
 {
@@ -24,48 +23,48 @@ namespace PXtractorLibrary.Starshine
             for(var mi = 0; mi < max; mi++)
             {
                 var materialRef = materials[mi];
-                var mati = new Material()
+                var assimpMaterial = new Material()
                 {
                     Name = materialRef.Name,
                 };
 
                 if (materialRef.AmbientColor != null)
                 {
-                    mati.ColorAmbient = new Color4D(materialRef.AmbientColor.R, materialRef.AmbientColor.G, materialRef.AmbientColor.B, materialRef.AmbientColor.A);
+                    assimpMaterial.ColorAmbient = new Color4D(materialRef.AmbientColor.R, materialRef.AmbientColor.G, materialRef.AmbientColor.B, materialRef.AmbientColor.A);
                 }
                 if (materialRef.DiffuseColor != null)
                 {
-                    mati.ColorDiffuse = new Color4D(materialRef.DiffuseColor.R, materialRef.DiffuseColor.G, materialRef.DiffuseColor.B, materialRef.DiffuseColor.A);
+                    assimpMaterial.ColorDiffuse = new Color4D(materialRef.DiffuseColor.R, materialRef.DiffuseColor.G, materialRef.DiffuseColor.B, materialRef.DiffuseColor.A);
                 }
-                if (materialRef.SpeculurColor != null)
+                if (materialRef.SpecularColor != null)
                 {
-                    mati.ColorSpecular = new Color4D(materialRef.SpeculurColor.R, materialRef.SpeculurColor.G, materialRef.SpeculurColor.B, materialRef.SpeculurColor.A);
+                    assimpMaterial.ColorSpecular = new Color4D(materialRef.SpecularColor.R, materialRef.SpecularColor.G, materialRef.SpecularColor.B, materialRef.SpecularColor.A);
                 }
                 if (materialRef.EmissiveColor != null)
                 {
-                    mati.ColorEmissive = new Color4D(materialRef.EmissiveColor.R, materialRef.EmissiveColor.G, materialRef.EmissiveColor.B, materialRef.EmissiveColor.A);
+                    assimpMaterial.ColorEmissive = new Color4D(materialRef.EmissiveColor.R, materialRef.EmissiveColor.G, materialRef.EmissiveColor.B, materialRef.EmissiveColor.A);
                 }
                 // A material without textures stays untextured.
                 if (materialRef.TextureResourceNames.Count > 0)
                 {
-                    mati.TextureDiffuse = new TextureSlot()
+                    assimpMaterial.TextureDiffuse = new TextureSlot()
                     {
                         TextureType = TextureType.Diffuse,
                         FilePath = texturePath + materialRef.TextureResourceNames.First() + textureExtension,
                         Flags = (int)TextureFlags.UseAlpha
                     };
                 }
-                mati.IsTwoSided = true;
-                scene.Materials.Add(mati);
+                assimpMaterial.IsTwoSided = true;
+                scene.Materials.Add(assimpMaterial);
             }
 
             if(scene.Materials.Count == 0)
             {
-                var mata = new Material()
+                var assimpMaterial = new Material()
                 {
                     Name = "Default",
                 };
-                scene.Materials.Add(mata);
+                scene.Materials.Add(assimpMaterial);
             }
 
             var maxSubMeshes = resource.SubMeshes.Count;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using static PXtractorLibrary.Starshine.BinaryReaderExtensions;
 
 namespace PXtractorLibrary.Starshine
 {
