@@ -1,5 +1,3 @@
-using PXtractorLibrary.Services;
-
 namespace PXtractorLibrary;
 
 public class TextureResource : BaseResource

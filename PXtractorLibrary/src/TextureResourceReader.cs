@@ -1,5 +1,4 @@
 using BinaryReaderEx;
-using PXtractorLibrary.Services;
 
 namespace PXtractorLibrary;
 
